@@ -1,0 +1,5 @@
+public enum UserPerspective
+{
+    EgoCentric,
+    AlloCentric
+}
