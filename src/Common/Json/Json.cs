@@ -491,8 +491,8 @@ class JsonTokenizer
     }
 
     /// <summary>
-    /// Adds a token and returns the index after the number, or 0 if none was read; a number running
-    /// to the end of input also returns 0.
+    /// Adds a token and returns the index after the number, or 0 if none was read; a number may run
+    /// to the end of input.
     /// </summary>
     private int readNumber(int pos)
     {
@@ -500,18 +500,18 @@ class JsonTokenizer
         bool foundPoint = false;
         bool foundSign = false;
 
-        while (pos < json.Length)
+        while (pos <= json.Length)
         {
-            if (json[pos] >= '0' && json[pos] <= '9')
+            if (pos < json.Length && json[pos] >= '0' && json[pos] <= '9')
             {
                 digits.Append(json[pos++]);
             }
-            else if (!foundPoint && json[pos] == '.')
+            else if (!foundPoint && pos < json.Length && json[pos] == '.')
             {
                 digits.Append(json[pos++]);
                 foundPoint = true;
             }
-            else if (!foundSign && json[pos] == '-' && digits.Length == 0)
+            else if (!foundSign && pos < json.Length && json[pos] == '-' && digits.Length == 0)
             {
                 digits.Append(json[pos++]);
                 foundSign = true;
@@ -584,7 +584,7 @@ class JsonTokenizer
                         pos++;
                         break;
                     case 'b':
-                        text.Append('\t');
+                        text.Append('\b');
                         pos++;
                         break;
                     case 'f':
@@ -596,7 +596,7 @@ class JsonTokenizer
                     case 'u':
                         string hex = json.Substring(pos + 1, 4);
                         int unicode = Convert.ToInt32(hex, 16);
-                        text.Append(char.ConvertFromUtf32(unicode));
+                        text.Append((char)unicode);
                         pos += 5;
                         break;
                     default:
