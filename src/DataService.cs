@@ -220,7 +220,7 @@ public class DataService : MonoBehaviour, IDataService
             // The error body is expected to be JSON with an error field.
             var dictionary = JSON.Deserialize(result);
             var data = JSON.Map<ErrorResult>(dictionary);
-            onFail(data.error);
+            onFail(data == null ? error : data.error); // no body (no server): the network error itself
         }));
     }
 
