@@ -19,7 +19,9 @@ public class GenerateContent
 												// scopes below. Each scope stores its challenge at
 												// index and then increments it, so adding a scope
 												// without growing the array throws
-												// IndexOutOfRangeException.
+												// IndexOutOfRangeException. Distal and Configuration
+												// store at 1 and 0 instead: AppUI reads the order as
+												// Configuration, Distal, Map use.
 												var alloChallenges = new Challenge[3];
 												int index = 0;
 												{
@@ -60,7 +62,7 @@ public class GenerateContent
 																				new ChallengeBlock{rounds=autoRounds(1,3,2,3,1)},
 																				new ChallengeBlock{rounds=autoRounds(1,3,1,2,1)}
 																};
-																alloChallenges[index] = challenge;
+																alloChallenges[1] = challenge;
 																index++;
 												}
 												{
@@ -235,7 +237,7 @@ public class GenerateContent
 																				}
 																};
 
-																alloChallenges[index] = challenge;
+																alloChallenges[0] = challenge;
 																index++;
 												}
 												{
