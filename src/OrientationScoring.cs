@@ -14,12 +14,12 @@ public class OrientationScoring {
     {
         int coin = 0;
 
-        // Angles up to 30 earn 2 coins, 31 to 90 earn 1, 91 and above earn 0; a fractional angle
-        // between 30 and 31 or 90 and 91 falls through all branches and earns 0.
+        // Angles up to 30 earn 2 coins, above 30 up to 90 earn 1, 91 and above earn 0; a fractional
+        // angle between 90 and 91 falls through all branches and earns 0 as well.
         if (deviationAngle_ <= 30)
         { coin = 2; }
 
-        else if (deviationAngle_ >= 31 && deviationAngle_ <= 90)
+        else if (deviationAngle_ > 30 && deviationAngle_ <= 90)
         { coin = 1; }
 
         else if (deviationAngle_ >= 91)
