@@ -524,7 +524,7 @@ public class AppUI : MonoBehaviour
 
                 ui["MinimapMenu"].show(true);
                 // Distal and Configuration hide the start legend, and every other challenge shows
-                // it. Configuration also hides the goal legend, which is never re-shown here.
+                // it. Configuration also hides the goal legend, and every other challenge shows it.
                 if (App.model.currentChallenge.name == "Distal" || App.model.currentChallenge.name == "Configuration")
                 {
                     ui["MinimapMenu/Legend/StartIcon"].hide();
@@ -537,11 +537,8 @@ public class AppUI : MonoBehaviour
                     ui["MinimapMenu/Legend/StartText"].show(true);
                 }
 
-                if (App.model.currentChallenge.name == "Configuration")
-                {
-                    ui["MinimapMenu/Legend/GoalIcon"].hide();
-                    ui["MinimapMenu/Legend/GoalText"].hide();
-                }
+                ui["MinimapMenu/Legend/GoalIcon"].show(App.model.currentChallenge.name != "Configuration");
+                ui["MinimapMenu/Legend/GoalText"].show(App.model.currentChallenge.name != "Configuration");
 
                 // The controller is looked up by its instance name when the button is clicked, so
                 // an object named "FPSController(Clone)" must exist once ShowGame has run.

@@ -217,8 +217,8 @@ public class Controller : MonoBehaviour {
               MaxCoins = App.model.currentSession.blockIndex + 2;
               App.model.currentSession.inventoryCoins = 0;
               MaxRounds = 3;
-              ///Each knows which order is correct, and when it reaches the OrderAmount number it switches rounds
-              OrderAmount = App.model.currentSession.blockIndex + 2;
+              ///Each knows which order is correct, and when it reaches the OrderAmount number (at most the nine orders a map holds) it switches rounds
+              OrderAmount = Mathf.Min(App.model.currentSession.blockIndex + 2, 9);
 
               // Initialize scene
               DisableDefaultCameras();
@@ -1021,8 +1021,8 @@ public class Controller : MonoBehaviour {
                   if (c.name == "Finish") {
                     details.sb.AppendFormat("LandMarks = on;\t");
                     details.sb.AppendFormat("NrofDeadEnds = {0};\t", NrofDeadEndsVisit);
-                    details.sb.AppendFormat("RealEnvironment = {0};\t", mapName);
-                    details.sb.AppendFormat("DemoEnvironment = {0};\t", scrambledmapName);
+                    details.sb.AppendFormat("RealEnvironment = {0};\t", scrambledmapName);
+                    details.sb.AppendFormat("DemoEnvironment = {0};\t", mapName);
                     App.model.currentSession.roundDetails = string.Format("appversion: {0};\tscene: {1};\tparam: {2};\tmapmode: {3};\tstartpos: {4};\t {5};", details.appversion, details.scene, details.param, details.mapmode, details.startPos, details.sb.ToString());
                     NrofDeadEndsVisit = 0;
                     OnsetTimeBR = Time.time;
