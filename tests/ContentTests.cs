@@ -8,12 +8,7 @@ using Xunit;
 // J22: the UISystem HUD and OrientationScoring; J23: CsvUtil, Randomizing, GenerateContent.
 public class ContentTests
 {
-    static string Setup()
-    {
-        var dir = Path.Combine(Path.GetTempPath(), "contenttests");
-        Engine.Reset(dir);
-        return dir;
-    }
+    static string Setup() => EngineLog.Reset("contenttests");
 
     static GameObject Make(string name, Transform parent, params Type[] components)
     {

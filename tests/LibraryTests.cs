@@ -13,16 +13,8 @@ using Xunit;
 // J20: the UI toolkit on the engine stand-in.
 public class LibraryTests
 {
-    static readonly List<string> Logs = new List<string>();
-    static void OnLog(string c, string s, LogType t) => Logs.Add(t + ": " + c);
-
-    static void Setup()
-    {
-        Engine.Reset(Path.Combine(Path.GetTempPath(), "libtests"));
-        Logs.Clear();
-        Application.logMessageReceived -= OnLog;
-        Application.logMessageReceived += OnLog;
-    }
+    static List<string> Logs => EngineLog.Lines;
+    static void Setup() => EngineLog.Reset("libtests");
 
     static RectTransform UI(string name, Transform parent = null, float w = 100, float h = 100)
     {

@@ -11,16 +11,8 @@ using Xunit;
 // J21: scene behaviours placed on a few objects, run frame by frame as the host does.
 public class SceneBehaviourTests
 {
-    static readonly List<string> Logs = new List<string>();
-    static void OnLog(string c, string s, LogType t) => Logs.Add(t + ": " + c);
-
-    static void Setup()
-    {
-        Engine.Reset(Path.Combine(Path.GetTempPath(), "scenetests"));
-        Logs.Clear();
-        Application.logMessageReceived -= OnLog;
-        Application.logMessageReceived += OnLog;
-    }
+    static List<string> Logs => EngineLog.Lines;
+    static void Setup() => EngineLog.Reset("scenetests");
 
     // The player as Controller spawns it: a clone of the FPSController prefab with its camera child.
     static GameObject SpawnPlayer()

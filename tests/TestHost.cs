@@ -51,3 +51,20 @@ public sealed class TestHost : IDisposable
         try { Directory.Delete(Data, true); } catch (IOException) { }
     }
 }
+
+// Test helper for tests that build their own objects: the engine reset on a temp folder, and every
+// Debug message since then as "<LogType>: <message>".
+public static class EngineLog
+{
+    public static readonly List<string> Lines = new List<string>();
+
+    static EngineLog() => Application.logMessageReceived += (c, s, t) => Lines.Add(t + ": " + c);
+
+    public static string Reset(string folder)
+    {
+        var dir = Path.Combine(Path.GetTempPath(), folder);
+        Engine.Reset(dir);
+        Lines.Clear();
+        return dir;
+    }
+}
