@@ -93,7 +93,6 @@ GameHUD: AbortButton=Stoppen, RestartButton=Opnieuw";
         audio.AddComponent<AudioSource>();
         Placeholders<AudioClip>(audio.AddComponent<AudioSystem>(), name => new AudioClip { name = name });
         new GameObject("CreateFile").AddComponent<CreateFile>();
-        new GameObject("DistCalc").AddComponent<DistCalc>();
 
         switch (service)
         {

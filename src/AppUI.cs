@@ -586,6 +586,8 @@ public class AppUI : MonoBehaviour
                     ui["GameHUD/MiniInstructions/CorsiTxt"].hide();
                 }
 
+                ui["GameHUD/OriTextBar"].show(App.model.currentChallenge.name == "Orientation");
+
                 // Block and round are shown one-based. For example, perspective AlloCentric,
                 // challenge Distal, blockIndex 1 and roundIndex 0 give "AlloCentric Distal 2.1".
                 ui["GameHUD/ProgressLabel"].text.text = string.Format("{0} {1} {2}.{3}",

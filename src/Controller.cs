@@ -214,8 +214,9 @@ public class Controller : MonoBehaviour {
               InitCorsiBlocks(corsimapName);
 
               // Game variable settings
-              MaxCoins = App.model.currentSession.blockIndex + 2;
+              MaxCoins = Mathf.Min(App.model.currentSession.blockIndex + 2, 9);
               App.model.currentSession.inventoryCoins = 0;
+              CurrentOrder = 0;
               MaxRounds = 3;
               ///Each knows which order is correct, and when it reaches the OrderAmount number (at most the nine orders a map holds) it switches rounds
               OrderAmount = Mathf.Min(App.model.currentSession.blockIndex + 2, 9);
@@ -234,8 +235,7 @@ public class Controller : MonoBehaviour {
                   ContactBlockName = c.name;
                 };
 
-              // CurrentOrder is static and is set back to 0 only when a sequence completes, so its
-              // value carries across rounds and Controller instances until then.
+              // CurrentOrder is static; each round starts it at 0, and a completed sequence sets it back.
               SceneUpdate = () => {
                 /// When violetkey1 is being pressed, check which Noisebox is being contacted, 
                 /// if correct: +1 point, move on to next order until completing the order, then new round.
@@ -925,6 +925,7 @@ public class Controller : MonoBehaviour {
               MaxRounds = 2;
               //start the GameDirectorscript
               OriManager.RunManager = true;
+              OriManager.gamestate = OriManager.OriState.Free;
 
               //reset measurementlog string
               OriManager.measurementLog = string.Empty;

@@ -45,6 +45,7 @@ public class TrainingTests : IDisposable
         Assert.Equal("DemoHUD", h.Page);
         h.Run("wait 27");
         Assert.Equal("0/2", Coins);
+        Assert.Null(Text("GameHUD/OriTextBar"));
         h.Run("goto Coin");
         Assert.Equal("1/2", Coins);
         h.Run("goto " + DeadEnd(0));
@@ -113,6 +114,8 @@ public class TrainingTests : IDisposable
         h.Run("wait 3");
         Assert.Contains("\t3\tappversion", DataLog);
         Assert.Contains("MeanPointingDev = 11", DataLog);
+        h.Run("goto MeasuringPoint");
+        Assert.Equal("Wijs naar de ingang en druk op SPATIE", Text("GameHUD/OriTextBar/OriText"));
     }
 
     [Fact]
@@ -128,7 +131,11 @@ public class TrainingTests : IDisposable
         Assert.NotNull(Text("GameHUD/DistanceBar"));
         h.Run("goto LocalLM1");
         Assert.Equal("1/2", Coins);
-        h.Run("goto Target_Location");
+        h.Run("click GameHUD/AbortButton");
+        h.Run("click " + PathOf("Herkenningspunten").Replace("Title", "StartButton"),
+            "click TaskInstructionsMenu/Button_toTaskProgressMenu", "click TaskProgressMenu/Button_toGame", "click MinimapMenu/MinimapPanel/StartButton");
+        Assert.Equal("2/2", Coins);
+        h.Run("goto LocalLM1", "goto LocalLM2", "goto Target_Location");
         Assert.Contains("second penalty, spawning marker", h.Logs);
         Assert.Equal("Ronde 1 voltooid!", Text("BetweenGames/RondeText"));
         h.Run("wait 3");
@@ -201,6 +208,10 @@ public class TrainingTests : IDisposable
         h.Run("goto Bumper1", "key Space");
         Assert.Equal("1/2", Coins);
         Assert.Equal("Loop naar de 2e locatie en druk op spatie", Text("GameHUD/MiniInstructions/CorsiTxt"));
+        h.Run("click GameHUD/RestartButton", "click MinimapMenu/MinimapPanel/StartButton");
+        Assert.Equal("Loop naar de 1e locatie en druk op spatie", Text("GameHUD/MiniInstructions/CorsiTxt"));
+        h.Run("goto Bumper1", "key Space");
+        Assert.Equal("1/2", Coins);
         h.Run("key Space");
         Assert.Equal("0/2", Coins);
         h.Run("goto Bumper2", "key Space");
@@ -210,7 +221,9 @@ public class TrainingTests : IDisposable
         // The last level's map holds nine orders; the round ends after the ninth.
         Play("Volgorde en Plekken", 9);
         h.Run("click MinimapMenu/MinimapPanel/StartButton");
-        for (int i = 1; i <= 9; i++) h.Run("goto Bumper" + i, "key Space");
+        for (int i = 1; i <= 8; i++) h.Run("goto Bumper" + i, "key Space");
+        Assert.Equal("8/9", Coins);
+        h.Run("goto Bumper9", "key Space");
         Assert.Equal("Ronde 1 voltooid!", Text("BetweenGames/RondeText"));
         h.Run("wait 3", "click MinimapMenu/MinimapPanel/StartButton", "key Escape", Menu);
         Assert.Matches(@"\t4\t8\t0\t[\d.]+\t9\tappversion", DataLog);
@@ -259,7 +272,7 @@ public class TrainingTests : IDisposable
         Assert.Equal("goto: the player cannot walk now\n", h.Run("goto DirectionHider"));
         h.Run("click PauseMenu/PauseMenuPanel/ContentPanel/Paused_Resume");
         Assert.Equal("GameHUD", h.Page);
-        Assert.Equal("", h.Run("goto DirectionHider", "click GameHUD/RestartButton"));
+        Assert.Equal("", h.Run("goto DirectionHider", "goto MeasuringPoint", "click GameHUD/RestartButton"));
         Assert.Equal(2, h.Count("Navigate EgoOrientation block 0 round 0"));
         Assert.Equal("", h.Run("goto DirectionHider", "click GameHUD/AbortButton"));
         Assert.Equal("GameMenu", h.Page);
@@ -268,5 +281,6 @@ public class TrainingTests : IDisposable
         Assert.Equal(3, h.Count("Navigate EgoOrientation block 0 round 0"));
         Assert.Equal("StartMenu", h.Page);
         Assert.Equal(1, Time.timeScale);
+        Assert.DoesNotContain(h.Logs, l => l.Contains("Exception"));
     }
 }

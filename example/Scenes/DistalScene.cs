@@ -1,5 +1,5 @@
 // Stands in for the Unity scenes "Allocentric_Distal_s", "_m" and "_l" (the Distal training, a small,
-// medium and large arena): AlloDistal with the distal landmarks, their holders far out and their
+// medium and large arena): DistCalc, AlloDistal with the distal landmarks, their holders far out and their
 // thumbnail holders for the minimap, the local landmark holders of that size, four start/target pairs
 // and the location marker.
 using UnityEngine;
@@ -12,6 +12,8 @@ public static class DistalScene
     public static void Build(string size)
     {
         float k = size == "s" ? 1 : size == "m" ? 1.5f : 2;
+        // Loaded with each round, so its Start resets the walked distance and an abort unloads it.
+        new GameObject("DistCalc").AddComponent<DistCalc>();
         var distal = new GameObject("AlloDistal").AddComponent<AlloDistal>();
         distal.landmarkHolders = new Transform[4];
         distal.thumbnailHolders = new Transform[4];
