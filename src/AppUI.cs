@@ -802,7 +802,7 @@ public class AppUI : MonoBehaviour
             gameButton["Button"].onClick(() =>
             {
                 parseCurrentChallenge = challenge.name;
-                parseProgressblock = usr.blockProgress[(int)challenge.type];
+                parseProgressblock = blockProgress;
                 Show(UIPage.Training_Difficulty);
                 // Nine level buttons map to zero-based levels 0 to 8. Each one stores the
                 // selection and then binds the instruction page's start button to that level.
@@ -1063,6 +1063,7 @@ public class AppUI : MonoBehaviour
         ui["ProgressMenu"].show(true);
         ui["ProgressMenu/Button_toMainMenu"].onClick(() => Show(UIPage.MainMenu));
         var usr = App.model.currentUser;
+        var progress = usr.blockProgress ?? new int[6]; // no progress record: level 1, as above
 
         var Challenges = usr.perspective == UserPerspective.AlloCentric
           ? App.model.content.alloChallenges
@@ -1125,24 +1126,24 @@ public class AppUI : MonoBehaviour
 
         ui["ProgressMenu/Button_Game1"].onClick(() =>
         {
-            Debug.Log(usr.blockProgress[(int)Challenges[0].type]);
+            Debug.Log(progress[(int)Challenges[0].type]);
             ProgressBarRun.instance.cur_Score = 0f;
             // Progress is mapped to a bar value as progress × 23 + 8. For example, 0 gives 8, 3
             // gives 77, and 8 gives 192. The current score is reset to 0 first, so the bar
             // animates up from empty.
-            ProgressBarRun.instance.display_Score = usr.blockProgress[(int)Challenges[0].type] * 23 + 8;
+            ProgressBarRun.instance.display_Score = progress[(int)Challenges[0].type] * 23 + 8;
         });
 
         ui["ProgressMenu/Button_Game2"].onClick(() =>
         {
             ProgressBarRun.instance.cur_Score = 0f;
-            ProgressBarRun.instance.display_Score = usr.blockProgress[(int)Challenges[1].type] * 23 + 8;
+            ProgressBarRun.instance.display_Score = progress[(int)Challenges[1].type] * 23 + 8;
         });
 
         ui["ProgressMenu/Button_Game3"].onClick(() =>
         {
             ProgressBarRun.instance.cur_Score = 0f;
-            ProgressBarRun.instance.display_Score = usr.blockProgress[(int)Challenges[2].type] * 23 + 8;
+            ProgressBarRun.instance.display_Score = progress[(int)Challenges[2].type] * 23 + 8;
         });
     }
 
@@ -1286,6 +1287,7 @@ public class AppUI : MonoBehaviour
     {
         ui["TaskProgressMenu"].show(true);
         var usr = App.model.currentUser;
+        var progress = usr.blockProgress ?? new int[6]; // no progress record: level 1, as above
 
         var Challenges = usr.perspective == UserPerspective.AlloCentric
       ? App.model.content.alloChallenges
@@ -1306,42 +1308,42 @@ public class AppUI : MonoBehaviour
         if (parseCurrentChallenge == "Navigation")
         {
             SingleProgressBarRun.instance.cur_Score = 0f;
-            SingleProgressBarRun.instance.display_Score = usr.blockProgress[(int)Challenges[0].type] * 23 + 8;
+            SingleProgressBarRun.instance.display_Score = progress[(int)Challenges[0].type] * 23 + 8;
             ui["TaskProgressMenu/TaskProgressBackground"].image.sprite = egonav;
         }
 
         if (parseCurrentChallenge == "Orientation")
         {
             SingleProgressBarRun.instance.cur_Score = 0f;
-            SingleProgressBarRun.instance.display_Score = usr.blockProgress[(int)Challenges[1].type] * 23 + 8;
+            SingleProgressBarRun.instance.display_Score = progress[(int)Challenges[1].type] * 23 + 8;
             ui["TaskProgressMenu/TaskProgressBackground"].image.sprite = egoori;
         }
 
         if (parseCurrentChallenge == "Landmarks")
         {
             SingleProgressBarRun.instance.cur_Score = 0f;
-            SingleProgressBarRun.instance.display_Score = usr.blockProgress[(int)Challenges[2].type] * 23 + 8;
+            SingleProgressBarRun.instance.display_Score = progress[(int)Challenges[2].type] * 23 + 8;
             ui["TaskProgressMenu/TaskProgressBackground"].image.sprite = egoldm;
         }
 
         if (parseCurrentChallenge == "Configuration")
         {
             SingleProgressBarRun.instance.cur_Score = 0f;
-            SingleProgressBarRun.instance.display_Score = usr.blockProgress[(int)Challenges[0].type] * 23 + 8;
+            SingleProgressBarRun.instance.display_Score = progress[(int)Challenges[0].type] * 23 + 8;
             ui["TaskProgressMenu/TaskProgressBackground"].image.sprite = allocfg;
         }
 
         if (parseCurrentChallenge == "Distal")
         {
             SingleProgressBarRun.instance.cur_Score = 0f;
-            SingleProgressBarRun.instance.display_Score = usr.blockProgress[(int)Challenges[1].type] * 23 + 8;
+            SingleProgressBarRun.instance.display_Score = progress[(int)Challenges[1].type] * 23 + 8;
             ui["TaskProgressMenu/TaskProgressBackground"].image.sprite = allodst;
         }
 
         if (parseCurrentChallenge == "Map use")
         {
             SingleProgressBarRun.instance.cur_Score = 0f;
-            SingleProgressBarRun.instance.display_Score = usr.blockProgress[(int)Challenges[2].type] * 23 + 8;
+            SingleProgressBarRun.instance.display_Score = progress[(int)Challenges[2].type] * 23 + 8;
             ui["TaskProgressMenu/TaskProgressBackground"].image.sprite = allomap;
         }
     }

@@ -656,7 +656,7 @@ public class Controller : MonoBehaviour {
                     // presentlocalLM.Length spawners are removed.
                     for (int i = 0; i < presentlocalLM.Length; i++) {
                         Destroy(presentlocalLM[i].gameObject);
-                        Destroy(GameObject.FindGameObjectWithTag("LocalLM_spawner"));
+                        Destroy(i < locallmspawners.Length ? locallmspawners[i] : null);
                     }
 
                     // logging bits
@@ -1820,7 +1820,7 @@ public class Controller : MonoBehaviour {
     for (int i = 0; i < n; i++) {
       // Swaps each slot with a random slot from i onward, so every element can end up in any
       // position.
-      int j = i + (int)(Random.Range(0f, 1f) * (n - i));
+      int j = Random.Range(i, n);
       var x = array[j];
       array[j] = array[i];
       array[i] = x;
@@ -1830,7 +1830,7 @@ public class Controller : MonoBehaviour {
   void StringShuffle(string[] array) {
     int n = array.Length;
     for (int i = 0; i < n; i++) {
-      int j = i + (int)(Random.Range(0f, 1f) * (n - i));
+      int j = Random.Range(i, n);
       var x = array[j];
       array[j] = array[i];
       array[i] = x;

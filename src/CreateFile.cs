@@ -50,7 +50,7 @@ public class CreateFile : MonoBehaviour
             sw.WriteLine("PPT\t" + "Date\t" + "Task\t" + "Round\t" + "Block\t" + "Level\t" +
                          "TimetoEnd\t" + "NRDeadEndsVisit\t" + "NRJunctions\t" + "NamesofDeadEndsVisited\t" + "NamesofLMsatJunctions\t" +
                             "AVpointingDev\t" + "DevatPointingX\t" + "DistTravelled\t" + "MinimalDist\t" + "NRroomsVis\t" +
-                            "NRMinosVis\t" + "MapDetails\n");
+                            "NRMinosVis\t" + "MapDetails");
              sw.Close();
             Debug.Log("enkele log");
             // deactivate logging

@@ -82,6 +82,7 @@ public class DataService : MonoBehaviour, IDataService
             App.model.currentUser = new User
             {
                 email = email,
+                name = data.name,
                 token = data.token,
                 perspective = (UserPerspective)data.perspective,
                 blockProgress = unpack(data.progress)
@@ -189,8 +190,8 @@ public class DataService : MonoBehaviour, IDataService
     }
 
     /// <summary>
-    /// onFail runs only on transport errors; a reply that parses to nothing or throws is logged and
-    /// neither callback runs.
+    /// onFail runs on transport errors, and with "INVALID_DATA" for a reply that parses to nothing
+    /// or throws, which is also logged.
     /// </summary>
     private void request<T>(WWW www, Action<T> onResult, Action<string> onFail) where T : class
     {
@@ -209,6 +210,7 @@ public class DataService : MonoBehaviour, IDataService
                 if (data == null)
                 {
                     Debug.LogErrorFormat("invalid data from {0}, data:\n{1}", www.url, result);
+                    onFail("INVALID_DATA");
                 }
                 else
                 {
@@ -217,10 +219,15 @@ public class DataService : MonoBehaviour, IDataService
             }
         }, (error, result) => {
             Debug.LogWarningFormat("network error: {0} at {1}\n{2}", error, www.url, result);
-            // The error body is expected to be JSON with an error field.
-            var dictionary = JSON.Deserialize(result);
-            var data = JSON.Map<ErrorResult>(dictionary);
-            onFail(data == null ? error : data.error); // no body (no server): the network error itself
+            // The error body is expected to be JSON with an error field; any other body (none, a
+            // plain text or HTML page) reports the network error itself.
+            ErrorResult data = null;
+            try {
+                var dictionary = JSON.Deserialize(result);
+                data = JSON.Map<ErrorResult>(dictionary);
+            }
+            catch (Exception) {}
+            onFail(data == null ? error : data.error);
         }));
     }
 

@@ -94,7 +94,7 @@ public class DirectoryHandler : MonoBehaviour
 				StreamWriter writer = new StreamWriter(File.Create(DataFileName));
 				
 				// Rows appended by WriteLogData should follow this tab-separated column order.
-				writer.WriteLine("User" +"\t"+ "CurrentChallengeType" +"\t"+ "SessionBlockIndex" +"\t" + "SessionRoundINdex" +"\t" + "Time" +"\t" + "Coins" +"\t" + "Details" +"\n");
+				writer.WriteLine("User" +"\t"+ "CurrentChallengeType" +"\t"+ "SessionBlockIndex" +"\t" + "SessionRoundINdex" +"\t" + "Time" +"\t" + "Coins" +"\t" + "Details");
 
 				writer.Close();
 				CheckDataFile = 0; 			}

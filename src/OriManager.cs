@@ -142,10 +142,12 @@ public class OriManager : MonoBehaviour {
 			break;
 
 		case OriState.Measure2:
-			// Runs every frame of Measure2, so wall alpha keeps falling at 2 per second while this
-			// state lasts. On the Standard shader, _Mode 3 is Transparent and 2 is Fade.
-			Mat_RenderModeToTranparent ();
-			IncreaseTransparency ();
+			// Wall alpha falls at 2 per second until the walls are transparent (transparencyLevel).
+			// On the Standard shader, _Mode 3 is Transparent and 2 is Fade.
+			if (!isWallTransparent)
+				Mat_RenderModeToTranparent ();
+			if (increaseTransparency)
+				IncreaseTransparency ();
 			CalculateAngle();
 
 			// Space is accepted only once the stick is within angleTolerance of the orientation
@@ -229,6 +231,7 @@ public class OriManager : MonoBehaviour {
 	
 	private void ResetMaterialProperty()
 	{
+		isWallTransparent = false;
 		for (int i = 0; i < wallMaterials.Length; i++) 
 		{
 			wallMaterials [i].SetFloat ("_Mode", matRenderMode);

@@ -14,15 +14,14 @@ public class OrientationScoring {
     {
         int coin = 0;
 
-        // Angles up to 30 earn 2 coins, above 30 up to 90 earn 1, 91 and above earn 0; a fractional
-        // angle between 90 and 91 falls through all branches and earns 0 as well.
+        // Angles up to 30 earn 2 coins, above 30 up to 90 earn 1, above 90 earn 0.
         if (deviationAngle_ <= 30)
         { coin = 2; }
 
         else if (deviationAngle_ > 30 && deviationAngle_ <= 90)
         { coin = 1; }
 
-        else if (deviationAngle_ >= 91)
+        else if (deviationAngle_ > 90)
         { coin = 0; }
 
         currentEarnedCoin = coin;

@@ -107,6 +107,7 @@ public class ResultsUI : MonoBehaviour
         Godrays.gameObject.SetActive(false);
 
         CurrentResultScore = 0;
+        setResultBar(0);
         // The upper bound 4 is exclusive, giving 0–3, which stays in range for both text arrays.
         randompick = Random.Range(0, 4);
         // Resetting allowedMusic lets the next result play its win or loss tune once more.
@@ -144,9 +145,9 @@ public class ResultsUI : MonoBehaviour
                 allowedMusic = false;
             }
         }
-        // The failure text only appears once the bar has passed the target, so a score that will
+        // The failure text only appears once the bar has reached the target, so a score that will
         // end above 75 never shows it; exactly 75 shows neither text.
-        if (CurrentResultScore > DisplayResultScore && CurrentResultScore < 75)
+        if (CurrentResultScore >= DisplayResultScore && CurrentResultScore < 75)
         {
             ChosenText = Failed[randompick];
             MotivatingTxt = GameObject.Find("MotivatingTxt");

@@ -108,8 +108,9 @@ public class UISystem : MonoBehaviour {
         
         message.SetActive(true);
         msgText.text = msgTexts[(int)msg_];
-        // Each call starts its own 5 second hide timer, so an earlier timer can hide a later
+        // Each call restarts the 5 second hide timer, so an earlier timer cannot hide a later
         // message early.
+        StopAllCoroutines();
         StartCoroutine(ShowGamePlayMSG());
     }
 

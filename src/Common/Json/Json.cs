@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 
@@ -56,8 +58,8 @@ public class JSON
         }
         else if (o is string)
         {
-            // Strings are written without escaping quotes or backslashes.
-            sb.AppendFormat("\"{0}\"", o);
+            // Quotes and backslashes are escaped, as readText reads them back.
+            sb.AppendFormat("\"{0}\"", ((string) o).Replace("\\", "\\\\").Replace("\"", "\\\""));
         }
         else if (o is bool)
         {
@@ -65,8 +67,8 @@ public class JSON
         }
         else if (o.GetType().IsPrimitive)
         {
-            // Uses the current culture's formatting for numbers.
-            sb.AppendFormat("{0}", o);
+            // Numbers are written with a decimal point whatever the current culture.
+            sb.AppendFormat(CultureInfo.InvariantCulture, "{0}", o);
         }
         else if (o is Array)
         {
@@ -151,7 +153,7 @@ public class JSON
         }
         else if (o is string)
         {
-            sb.AppendFormat("\"{0}\"", o);
+            sb.AppendFormat("\"{0}\"", ((string)o).Replace("\\", "\\\\").Replace("\"", "\\\""));
         }
         else if (o is bool)
         {
@@ -159,7 +161,8 @@ public class JSON
         }
         else if (o is int || o is float)
         {
-            sb.AppendFormat("{0}", o);
+            // A float literal needs its f suffix and a decimal point.
+            sb.AppendFormat(CultureInfo.InvariantCulture, o is float ? "{0}f" : "{0}", o);
         }
         else if (o is Array)
         {
@@ -351,11 +354,11 @@ class JsonParser
 
     /// <summary>
     /// Always throws; the object return type only lets callers write "return reportError(...)". At
-    /// end of input tokens[pos] itself throws an index error first.
+    /// end of input the token is shown as "end of file".
     /// </summary>
     private object reportError(string format, params object[] args)
     {
-        throw new Exception(string.Format("Parse error on token {0} ({1}): {2}", pos, tokens[pos], string.Format(format, args)));
+        throw new Exception(string.Format("Parse error on token {0} ({1}): {2}", pos, pos < tokens.Length ? (object)tokens[pos] : "end of file", string.Format(format, args)));
     }
 }
 
@@ -450,19 +453,20 @@ class JsonTokenizer
             }
             else if (json[pos] == '.' || json[pos] >= '0' && json[pos] <= '9')
             {
-                pos = readNumber(pos);
+                // readNumber has already failed here (a lone "."): stop, as at any unreadable character.
+                if (!found(ref pos, readNumber(pos))) break;
             }
-            else if (json.Substring(pos, 4).ToLower() == "null")
+            else if (string.Compare(json, pos, "null", 0, 4, StringComparison.OrdinalIgnoreCase) == 0)
             {
                 tokens.Add(new JsonToken { type = JsonTokenType.Null });
                 pos += 4;
             }
-            else if (json.Substring(pos, 4).ToLower() == "true")
+            else if (string.Compare(json, pos, "true", 0, 4, StringComparison.OrdinalIgnoreCase) == 0)
             {
                 tokens.Add(new JsonToken { type = JsonTokenType.Bool, value = true });
                 pos += 4;
             }
-            else if (json.Substring(pos, 5).ToLower() == "false")
+            else if (string.Compare(json, pos, "false", 0, 5, StringComparison.OrdinalIgnoreCase) == 0)
             {
                 tokens.Add(new JsonToken { type = JsonTokenType.Bool, value = false });
                 pos += 5;
@@ -518,7 +522,7 @@ class JsonTokenizer
             }
             else if (digits.Length > 0)
             {
-                if (!foundPoint)
+                if (!foundPoint && digits.Length > (foundSign ? 1 : 0))
                 {
                     if (foundSign)
                     {
@@ -531,9 +535,8 @@ class JsonTokenizer
                 }
                 else if (digits.Length > 1)
                 {
-                    // Parsed with the current culture, so a decimal comma culture would misread
-                    // "1.5".
-                    tokens.Add(new JsonToken { type = JsonTokenType.Number, value = float.Parse(digits.ToString()) });
+                    // Parsed with a decimal point whatever the current culture.
+                    tokens.Add(new JsonToken { type = JsonTokenType.Number, value = float.Parse(digits.ToString(), CultureInfo.InvariantCulture) });
                 }
                 else
                 {
@@ -652,7 +655,7 @@ class ObjectMapperCall
     public override string ToString()
     {
         Dictionary<string, object> dict = o as Dictionary<string, object>;
-        if (o is string || o is Enum || o.GetType().IsPrimitive)
+        if (o is string || o is Enum || o != null && o.GetType().IsPrimitive)
             return string.Format("{0}:{1}", type.Name, o);
         if (dict != null && dict.ContainsKey("name") && dict["name"] is string)
             return string.Format("{0}:{1}", type.Name, dict["name"]);
@@ -720,7 +723,9 @@ class ObjectMapper
             }
             else if (jsonobj.ContainsKey("$type"))
             {
-                Type newType = Type.GetType((string)jsonobj["$type"]);
+                // The full name alone: any loaded assembly may hold the subclass.
+                Type newType = Type.GetType((string)jsonobj["$type"]) ?? AppDomain.CurrentDomain.GetAssemblies()
+                    .Select(a => a.GetType((string)jsonobj["$type"])).FirstOrDefault(t => t != null);
                 if(newType == null)
                 {
                     errors.Add(new ObjectMapperError(o, type, "Specified type {0} not found", jsonobj["$type"]));
@@ -729,7 +734,7 @@ class ObjectMapper
                 {
                     errors.Add(new ObjectMapperError(o,type,"Specified type {0} cannot be mapped to expected type {1}. Ignoring $type.", jsonobj["$type"], type));
                 } else {
-                    type = Type.GetType((string)jsonobj["$type"]);
+                    type = newType;
                 }
             }
 
@@ -815,8 +820,8 @@ class ObjectMapper
         else
         {
             // Scalars rely on ChangeType, which throws on impossible conversions such as text to a
-            // number.
-            mapped = System.Convert.ChangeType(mapped, type);
+            // number; null stays null, so a value type is left at its default.
+            mapped = mapped == null ? null : System.Convert.ChangeType(mapped, type);
         }
 
         if (verbose)
