@@ -174,6 +174,21 @@ public class HostTests
     }
 
     [Fact]
+    public void AUserWithoutAProgressRecordStartsAtLevelOne()
+    {
+        using var h = new TestHost().Start();
+        LogIn(h, "anna");
+        App.model.currentUser.blockProgress = null; // as a service that keeps no progress hands it over
+        ToMainMenu(h);
+        Assert.Equal(new[] { true, false }, App.ui.LevelButtons.Take(2).Select(b => b.interactable));
+        Walk(h, "MainMenu/Button_toProgressMenu > ProgressMenu", "ProgressMenu/Button_Game1 > ProgressMenu");
+        Assert.Equal(8, ProgressBarRun.instance.display_Score);
+        Walk(h, "ProgressMenu/Button_toMainMenu > MainMenu", "MainMenu/Button_toGameMenu > GameMenu",
+            "GameMenu/Panel/GameContainerTypeI/StartButton > TaskInstructionsMenu", "TaskInstructionsMenu/Button_toTaskProgressMenu > TaskProgressMenu");
+        Assert.Equal(8, SingleProgressBarRun.instance.display_Score);
+    }
+
+    [Fact]
     public void J16_ProgressMenuFillsTheBarAndPlaysTheTones()
     {
         using var h = new TestHost().Start();

@@ -103,6 +103,8 @@ public class TrainingTests : IDisposable
         h.Run("key Space");
         Assert.Equal("2/10", Coins);
         Assert.StartsWith("U kunt zich nu", Text("GameHUD/OriTextBar/OriText"));
+        h.Run("wait 2"); // the walls fade to their transparency level and stay there
+        Assert.All(UnityEngine.Object.FindObjectOfType<OriManager>().wallMaterials, m => Assert.InRange(m.color.a, 0.38f, 0.45f));
         h.Run("key Space", "goto MeasuringPoint");
         Point(-45);
         h.Run("key Space");

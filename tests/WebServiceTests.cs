@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Text;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -94,5 +97,22 @@ public class WebServiceTests : IDisposable
         screen = Screen(Login("secret"), "ErrorPanel/");
         Assert.Contains("LoginMenu/LoginPanel/LoginButton", screen);
         Assert.Contains("ErrorPanel/Panel/Message: Connection refused", screen);
+
+        // A server that answers with a plain text error page: the login page, and a login shows its status.
+        using var page = new HttpListener();
+        page.Prefixes.Add("http://127.0.0.1:" + server.Port + "/");
+        page.Start();
+        Task.Run(async () => {
+            while (true)
+            {
+                var response = (await page.GetContextAsync()).Response;
+                response.StatusCode = 404;
+                response.OutputStream.Write(Encoding.UTF8.GetBytes("404 page not found"));
+                response.Close();
+            }
+        });
+        screen = Screen(Login("secret"), "ErrorPanel/");
+        Assert.Contains("LoginMenu/LoginPanel/LoginButton", screen);
+        Assert.Contains("ErrorPanel/Panel/Message: 404 Not Found", screen);
     }
 }
