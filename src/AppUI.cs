@@ -163,9 +163,9 @@ public class AppUI : MonoBehaviour
     // Tips shown in the PauseMenu
 
     // Tips for the sequence game, Sequence of Locomotor decisions.
-    private const string MenuTip_ego_sql_1 = "Als u een doodlopende gang in slaat heeft u een verkeerde afslag genomen en verliest u 1 punt.";
-    private const string MenuTip_ego_sql_2 = "Onthoud de demonstratie route vanuit het eigen-perspectief. Onthoud bij elk kruispunt de actie in de juiste volgorde.";
-    private const string MenuTip_ego_sql_3 = "Tel hoeveel afslagen u genomen heeft. Hoevaak links en hoevaak rechts.";
+    private const string MenuTip_ego_seq_1 = "Als u een doodlopende gang in slaat heeft u een verkeerde afslag genomen en verliest u 1 punt.";
+    private const string MenuTip_ego_seq_2 = "Onthoud de demonstratie route vanuit het eigen-perspectief. Onthoud bij elk kruispunt de actie in de juiste volgorde.";
+    private const string MenuTip_ego_seq_3 = "Tel hoeveel afslagen u genomen heeft. Hoevaak links en hoevaak rechts.";
 
     // Tips for the sense of direction game, Sense of Direction
     private const string MenuTip_ego_pts_1 = "Stel het richtingsgevoel voor als een kompas dat altijd naar de start positie wijst. Werk de wijsrichting van dit kompas bij tijdens het lopen.";
@@ -188,9 +188,9 @@ public class AppUI : MonoBehaviour
     private const string MenuTip_allo_dist_3 = "Kijk eerst rond voordat u begint te lopen, rondkijken kost u geen punten.";
 
     // Tips for the locations and routes game, Locations and routes
-    private const string MenuTip_lm_coris_1 = "Denk terug aan de plattegrond, waar bevindt u zich nu?";
-    private const string MenuTip_lm_coris_2 = "Gebruik het startpunt als referentiepunt.";
-    private const string MenuTip_lm_coris_3 = "Wanneer u op SPATIE heeft gedrukt, kijk dan naar de score. Indien deze +1 ziet, heeft u goed geantwoord en kunt u door.";
+    private const string MenuTip_lm_corsi_1 = "Denk terug aan de plattegrond, waar bevindt u zich nu?";
+    private const string MenuTip_lm_corsi_2 = "Gebruik het startpunt als referentiepunt.";
+    private const string MenuTip_lm_corsi_3 = "Wanneer u op SPATIE heeft gedrukt, kijk dan naar de score. Indien deze +1 ziet, heeft u goed geantwoord en kunt u door.";
     #endregion
 
     /// <summary>
@@ -306,9 +306,9 @@ public class AppUI : MonoBehaviour
                 // Sequence of Locomotor decisions
                 if (App.model.currentChallenge.name == "Navigation")
                 {
-                    ui["PauseMenu/Advice/Content/MenuTip1"].text.text = MenuTip_ego_sql_1;
-                    ui["PauseMenu/Advice/Content/MenuTip2"].text.text = MenuTip_ego_sql_2;
-                    ui["PauseMenu/Advice/Content/MenuTip3"].text.text = MenuTip_ego_sql_3;
+                    ui["PauseMenu/Advice/Content/MenuTip1"].text.text = MenuTip_ego_seq_1;
+                    ui["PauseMenu/Advice/Content/MenuTip2"].text.text = MenuTip_ego_seq_2;
+                    ui["PauseMenu/Advice/Content/MenuTip3"].text.text = MenuTip_ego_seq_3;
                 }
 
                 // Sense of Direction
@@ -346,9 +346,9 @@ public class AppUI : MonoBehaviour
                 // Locations and Places
                 if (App.model.currentChallenge.name == "Configuration")
                 {
-                    ui["PauseMenu/Advice/Content/MenuTip1"].text.text = MenuTip_lm_coris_1;
-                    ui["PauseMenu/Advice/Content/MenuTip2"].text.text = MenuTip_lm_coris_2;
-                    ui["PauseMenu/Advice/Content/MenuTip3"].text.text = MenuTip_lm_coris_3;
+                    ui["PauseMenu/Advice/Content/MenuTip1"].text.text = MenuTip_lm_corsi_1;
+                    ui["PauseMenu/Advice/Content/MenuTip2"].text.text = MenuTip_lm_corsi_2;
+                    ui["PauseMenu/Advice/Content/MenuTip3"].text.text = MenuTip_lm_corsi_3;
                 }
 
 
@@ -663,11 +663,11 @@ public class AppUI : MonoBehaviour
 
         sb.Append("Overzicht:\n");
         // Round numbers in the summary start at 1 and follow the order of roundResults.
-        var reNum = 1;
+        var roundNumber = 1;
 
-        foreach (var reResult in sess.roundResults)
+        foreach (var roundResult in sess.roundResults)
         {
-            sb.AppendFormat(" Ronde {0}= {1} punten\n", reNum++, reResult);
+            sb.AppendFormat(" Ronde {0}= {1} punten\n", roundNumber++, roundResult);
         }
 
         sb.AppendLine();

@@ -227,8 +227,8 @@ public class Controller : MonoBehaviour {
               ShowMinimap();
 
               // when two collide --> record the contact block name
-              PlayerCollisionReporter controller = player.GetComponent<PlayerCollisionReporter>();
-              controller.OnCollision +=
+              PlayerCollisionReporter reporter = player.GetComponent<PlayerCollisionReporter>();
+              reporter.OnCollision +=
                 (c) => {
                   // Keeps only the most recent contact. A Space press therefore judges whichever
                   // block was touched last, even if the player has since moved away.
@@ -491,7 +491,7 @@ public class Controller : MonoBehaviour {
             case ChallengeType.AlloOrientationDistal: {
               int discard = 0;
               //landmarkholders.
-              AlloDistal Demo = FindObjectOfType<AlloDistal>();
+              AlloDistal distal = FindObjectOfType<AlloDistal>();
 
               //resetting inventory coins and maxcoins, controller updates CurRound, so it counts from there.
               App.model.currentSession.blockIndex = blockIndex; //next gameblock is aimed at blockindex.
@@ -500,16 +500,16 @@ public class Controller : MonoBehaviour {
 
               //getting local LMs
               if (loadedScene.name == "Allocentric_Distal_s") {
-                GameObject[] locals = Demo.localLandmarkHolderSmall;
+                GameObject[] locals = distal.localLandmarkHolderSmall;
                 GameObject locallms = Instantiate(locals[Random.Range(0, locals.Length)]);
                 Debug.Log("spawned Local LMS");
               }
               if (loadedScene.name == "Allocentric_Distal_m") {
-                GameObject[] locals = Demo.localLandmarkHolderMedium;
+                GameObject[] locals = distal.localLandmarkHolderMedium;
                 GameObject locallms = Instantiate(locals[Random.Range(0, locals.Length)]);
               }
               if (loadedScene.name == "Allocentric_Distal_l") {
-                GameObject[] locals = Demo.localLandmarkHolderLarge;
+                GameObject[] locals = distal.localLandmarkHolderLarge;
                 GameObject locallms = Instantiate(locals[Random.Range(0, locals.Length)]);
               }
 
@@ -550,10 +550,10 @@ public class Controller : MonoBehaviour {
               // round.param sets how many distal landmarks are placed. The same indices pick both
               // the landmark holder and its thumbnail holder, so each thumbnail matches the
               // landmark at that position.
-              GameObject[] picks = Randomizing.PickRandom(Demo.landmarkPrefabs, round.param);
-              int[] indices = Randomizing.PickRandomIndices(round.param, Demo.landmarkHolders.Length);
-              Transform[] landmarkHolders = Randomizing.PickIndices(Demo.landmarkHolders, indices);
-              Transform[] thumbnailHolders = Randomizing.PickIndices(Demo.thumbnailHolders, indices);
+              GameObject[] picks = Randomizing.PickRandom(distal.landmarkPrefabs, round.param);
+              int[] indices = Randomizing.PickRandomIndices(round.param, distal.landmarkHolders.Length);
+              Transform[] landmarkHolders = Randomizing.PickIndices(distal.landmarkHolders, indices);
+              Transform[] thumbnailHolders = Randomizing.PickIndices(distal.thumbnailHolders, indices);
 
               // to make sure pups get a penalty when they are close to the goal
               int penaltyitteration = 0;
@@ -810,8 +810,8 @@ public class Controller : MonoBehaviour {
               App.ui.MapUse_instructions();
 
               // when two collide --> record the contact name, make sure you don't collide twice for the same target
-              PlayerCollisionReporter SchoolD = player.GetComponent<PlayerCollisionReporter>();
-              SchoolD.OnCollision +=
+              PlayerCollisionReporter reporter = player.GetComponent<PlayerCollisionReporter>();
+              reporter.OnCollision +=
                 (c) => {
                   foreach (var room in targets) {
                     if (room.hitBox == c) // check which room was hit
@@ -875,8 +875,8 @@ public class Controller : MonoBehaviour {
               Debug.Log("MaxCoins =" + MaxCoins);
               MaxRounds = 2;
 
-              PlayerCollisionReporter Controllerzoon = player.GetComponent<PlayerCollisionReporter>();
-              Controllerzoon.OnCollision +=
+              PlayerCollisionReporter reporter = player.GetComponent<PlayerCollisionReporter>();
+              reporter.OnCollision +=
                 (c) => {
                   // when player reaches finish -> log round data, start new round
                   if (c.name == "Finish") {
@@ -937,8 +937,8 @@ public class Controller : MonoBehaviour {
               EgoOrilineObj.transform.position = GameObject.Find("FPSController(Clone)").transform.position;
               EgoOrilineObj.transform.parent = player.transform;
 
-              PlayerCollisionReporter controller = player.GetComponent<PlayerCollisionReporter>();
-              controller.OnCollision +=
+              PlayerCollisionReporter reporter = player.GetComponent<PlayerCollisionReporter>();
+              reporter.OnCollision +=
                 (c) => {
                   // when player reaches the end -> log round data, start next round
                   if (c.name == "Ender") {
@@ -1015,8 +1015,8 @@ public class Controller : MonoBehaviour {
               DisableDefaultCameras();
 
               // when two collide, check which and act accordingly + record contact
-              PlayerCollisionReporter Controllerzoon2 = player.GetComponent<PlayerCollisionReporter>();
-              Controllerzoon2.OnCollision +=
+              PlayerCollisionReporter reporter = player.GetComponent<PlayerCollisionReporter>();
+              reporter.OnCollision +=
                 (c) => {
                   // when player reaches finish -> log round data, start new round
                   if (c.name == "Finish") {

@@ -7,18 +7,18 @@ public class GetPPname : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        InputField searchField = gameObject.GetComponent<InputField>();
+        InputField nameField = gameObject.GetComponent<InputField>();
         var se = new InputField.SubmitEvent();
         se.AddListener(SubmitName);
         // onEndEdit is replaced, so any listeners set in the inspector are dropped.
-        searchField.onEndEdit = se;
+        nameField.onEndEdit = se;
     }
 
-    private void SubmitName(string arg0)
+    private void SubmitName(string pptName)
     {
-        Debug.Log("submitted" + arg0);
+        Debug.Log("submitted" + pptName);
         // CreateFile reads this name to build the output file name.
-        Log.PPTname = arg0;
+        Log.PPTname = pptName;
     }
 
 }

@@ -195,18 +195,18 @@ public class OriManager : MonoBehaviour {
 	/// </summary>
 	private void IncreaseTransparency()
 	{
-		var t =  0.0f;
+		var lastAlpha =  0.0f;
 		for (int i = 0; i < wallMaterials.Length; ++i) 
 		{
 			Color color = wallMaterials [i].color;
-			float transparencySpeed = wallMaterials [i].color.a;
-			transparencySpeed -= Time.deltaTime * 2;
-			color.a = transparencySpeed;
+			float alpha = wallMaterials [i].color.a;
+			alpha -= Time.deltaTime * 2;
+			color.a = alpha;
 			wallMaterials [i].color = color;
-			t = transparencySpeed;
+			lastAlpha = alpha;
 			}
 		
-			if(t <= transparencyLevel) 
+			if(lastAlpha <= transparencyLevel) 
 			{
 				increaseTransparency = false;
 				isWallTransparent = true;

@@ -55,8 +55,8 @@ public class ResultsUI : MonoBehaviour
     void Start()
     {
         CurrentLevel = GameObject.Find("CurrentLevel");
-        Text AMMoveText = CurrentLevel.GetComponent<Text>();
-        AMMoveText.text = string.Empty;
+        Text levelText = CurrentLevel.GetComponent<Text>();
+        levelText.text = string.Empty;
 
         MotivatingTxt = GameObject.Find("MotivatingTxt");
         Text MotivatingText = MotivatingTxt.GetComponent<Text>();
@@ -125,13 +125,13 @@ public class ResultsUI : MonoBehaviour
         Godrays.transform.Rotate(0, 0, 1);
     }
     public void increaseLeveltext() {
-        Text AMMoveText = CurrentLevel.GetComponent<Text>();
-        AMMoveText.text=string.Format("{0}",1+ CurrentLevelTxt);
+        Text levelText = CurrentLevel.GetComponent<Text>();
+        levelText.text=string.Format("{0}",1+ CurrentLevelTxt);
     }
     public void currentLeveltext()
     {
-        Text AMMoveText = CurrentLevel.GetComponent<Text>();
-        AMMoveText.text = string.Format("{0}", CurrentLevelTxt);
+        Text levelText = CurrentLevel.GetComponent<Text>();
+        levelText.text = string.Format("{0}", CurrentLevelTxt);
     }
     public void Motivation() {
         if (CurrentResultScore > 75)

@@ -72,9 +72,8 @@ public class JSON
         }
         else if (o is Array)
         {
-            // Despite its name this flag means "an element was already written", so separators go
-            // before every element but the first.
-            bool first = false;
+            // Separators go before every element but the first.
+            bool written = false;
             sb.Append("[");
             level++;
             sb.Append(newline);
@@ -83,7 +82,7 @@ public class JSON
                 sb.Append(indent);
             foreach (object value in (Array) o)
             {
-                if (first)
+                if (written)
                 {
                     sb.Append(", ");
                     sb.Append(newline);
@@ -91,7 +90,7 @@ public class JSON
                     while (j-- > 0)
                         sb.Append(indent);
                 }
-                first = true;
+                written = true;
                 sb.Append(Serialize(value, newline, indent, level));
             }
             level--;
@@ -105,11 +104,11 @@ public class JSON
             int k = level;
             while (k-- > 0)
                 sb.Append(indent);
-            bool first2 = false;
+            bool written = false;
             FieldInfo[] fields = type.GetFields(BindingFlags.Public | BindingFlags.Instance);
             foreach (FieldInfo field in fields)
             {
-                if (first2)
+                if (written)
                 {
                     sb.Append(",");
                     sb.Append(newline);
@@ -117,7 +116,7 @@ public class JSON
                     while (j-- > 0)
                         sb.Append(indent);
                 }
-                first2 = true;
+                written = true;
                 sb.AppendFormat("\"{0}\" : ", field.Name);
                 sb.Append(Serialize(field.GetValue(o), newline, indent, level));
             }
@@ -166,7 +165,7 @@ public class JSON
         }
         else if (o is Array)
         {
-            bool first = false;
+            bool written = false;
             Type elementType = o.GetType().GetElementType();
             string typeName = elementType.Name;
             // Only int, string and bool get keyword names; other element types use the short CLR
@@ -185,7 +184,7 @@ public class JSON
                 sb.Append(indent);
             foreach (object value in (Array)o)
             {
-                if (first)
+                if (written)
                 {
                     sb.Append(", ");
                     sb.Append(newline);
@@ -193,7 +192,7 @@ public class JSON
                     while (j-- > 0)
                         sb.Append(indent);
                 }
-                first = true;
+                written = true;
                 sb.Append(SerializeCSharp(value, newline, indent, level));
             }
             level--;
@@ -207,11 +206,11 @@ public class JSON
             int k = level;
             while (k-- > 0)
                 sb.Append(indent);
-            bool first2 = false;
+            bool written = false;
             FieldInfo[] fields = type.GetFields(BindingFlags.Public | BindingFlags.Instance);
             foreach (FieldInfo field in fields)
             {
-                if (first2)
+                if (written)
                 {
                     sb.Append(",");
                     sb.Append(newline);
@@ -219,7 +218,7 @@ public class JSON
                     while (j-- > 0)
                         sb.Append(indent);
                 }
-                first2 = true;
+                written = true;
                 sb.AppendFormat("{0} = ", field.Name);
                 sb.Append(SerializeCSharp(field.GetValue(o), newline, indent, level));
             }
@@ -277,10 +276,10 @@ class JsonParser
                 }
                 else
                 {
-                    int newpos = pos;
+                    int start = pos;
                     object element = parseExpression();
                     // An unchanged pos tells apart a parsed null from no expression at all.
-                    if (pos > newpos)
+                    if (pos > start)
                     {
                         elements.Add(element);
                     }
@@ -309,7 +308,6 @@ class JsonParser
                 }
                 else if (tokens[pos].type == JsonTokenType.Text)
                 {
-                    int newpos = pos;
                     string key = (string)tokens[pos].value;
                     pos++;
                     // A key not followed by a colon is dropped silently and the loop carries on
@@ -317,9 +315,9 @@ class JsonParser
                     if (pos < tokens.Length && tokens[pos].type == JsonTokenType.Colon)
                     {
                         pos++;
-                        int newpos2 = pos;
+                        int start = pos;
                         object value = parseExpression();
-                        if (pos > newpos2)
+                        if (pos > start)
                         {
                             // Duplicate keys are a hard error, not last-wins.
                             if (!obj.ContainsKey(key))
