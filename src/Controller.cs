@@ -501,16 +501,16 @@ public class Controller : MonoBehaviour {
               //getting local LMs
               if (loadedScene.name == "Allocentric_Distal_s") {
                 GameObject[] locals = distal.localLandmarkHolderSmall;
-                GameObject locallms = Instantiate(locals[Random.Range(0, locals.Length)]);
+                Instantiate(locals[Random.Range(0, locals.Length)]);
                 Debug.Log("spawned Local LMS");
               }
               if (loadedScene.name == "Allocentric_Distal_m") {
                 GameObject[] locals = distal.localLandmarkHolderMedium;
-                GameObject locallms = Instantiate(locals[Random.Range(0, locals.Length)]);
+                Instantiate(locals[Random.Range(0, locals.Length)]);
               }
               if (loadedScene.name == "Allocentric_Distal_l") {
                 GameObject[] locals = distal.localLandmarkHolderLarge;
-                GameObject locallms = Instantiate(locals[Random.Range(0, locals.Length)]);
+                Instantiate(locals[Random.Range(0, locals.Length)]);
               }
 
               // déjà vu number of local LMs
@@ -732,7 +732,7 @@ public class Controller : MonoBehaviour {
 
               // Shares no state with the landmarkSelection field. Because nextLandmarkIndex is
               // incremented before use, the first landmark reads index 2.
-              int[] landmarkSelection = Randomizing.PickRandomIndices(46, 46);
+              int[] landmarkSelection = Randomizing.PickRandomIndices(Content.alloMapLandmarkCount, Content.alloMapLandmarkCount);
               int nextLandmarkIndex = 1;
               details.sb.Append("rooms:");
               foreach (AlloMapRoom room in targets) {
@@ -978,7 +978,7 @@ public class Controller : MonoBehaviour {
               string scrambledmapName = challenge.scrambles[round.mapSetIndex].scramblesceneNames[PickmapInt];
               // LMDemoEgoNavigationMap reads this field. It must be set before both the demo build
               // and the rebuild so they draw from the same selection.
-              landmarkSelection = Randomizing.PickRandomIndices(46, 46);
+              landmarkSelection = Randomizing.PickRandomIndices(Content.egoLandmarkCount, Content.egoLandmarkCount);
               Debug.Log("ini load map demo =" + mapName);
               Debug.Log("ini load map play =" + scrambledmapName);
               Debug.Log("de demo phase");
@@ -999,7 +999,7 @@ public class Controller : MonoBehaviour {
                   LMDemoEgoNavigationMap(true, scrambledmapName, out waypoints);
 
                   //coins are in the half cells, so (the square diameter)/2
-                  MaxCoins = MaxCoins = (waypoints.Length - 1) / 2;
+                  MaxCoins = (waypoints.Length - 1) / 2;
                   MaxRounds = 2;
                   EgoLMphase = 2;
                 }
@@ -1167,7 +1167,7 @@ public class Controller : MonoBehaviour {
     EgoDecisions obj = FindObjectOfType<EgoDecisions>();
 
 
-    int[] landmarkSelection = Randomizing.PickRandomIndices(46, 46);
+    int[] landmarkSelection = Randomizing.PickRandomIndices(Content.egoLandmarkCount, Content.egoLandmarkCount);
     int nextLandmarkIndex = 1;
     var waypointList = new List<Transform>();
     // extend LogLevel with environment dependency
@@ -1331,9 +1331,8 @@ public class Controller : MonoBehaviour {
     /// so that playervisits to this particular corridor can be correctly mapped to this part of the path.
     System.Action<GameObject> landmarkandwaypointform = (go) => {
       if (showLandmarks) {
-        int[] preLMfinnishpick = { landmarkSelection[45] };
         string name = string.Format("Landmarks/Egocentric_DecisionPoint/Landmark_Rect{0}",
-                                    preLMfinnishpick[0]);
+                                    landmarkSelection[45]);
         ReplaceAllTextures(go.transform.Find("Landmark"), name);
       }
       if (!showLandmarks) {
@@ -1619,7 +1618,7 @@ public class Controller : MonoBehaviour {
 
   void SpawnPlayer(Vector3 position) {
     if (player == null) {
-      player = Instantiate(playerPrefab) as GameObject;
+      player = Instantiate(playerPrefab);
     }
 
     player.transform.position = position;
@@ -1627,7 +1626,7 @@ public class Controller : MonoBehaviour {
     player.transform.rotation = Quaternion.Euler(0, Random.Range(0f, 360f), 0);
 
     // Player-GameObject only has a PlayerCollisionReporter that is activated during gameplay
-    PlayerCollisionReporter controller = player.AddComponent<PlayerCollisionReporter>();
+    player.AddComponent<PlayerCollisionReporter>();
     // Left inactive until ShowGame, ShowSplitscreen or Unpause activates it, so no collisions fire
     // during setup or preview.
     player.SetActive(false);
@@ -1661,7 +1660,7 @@ public class Controller : MonoBehaviour {
     foreach (Transform tr in transforms) {
       // Only leaf Target_Location transforms count. Each pairs with the first sibling whose name
       // starts with Start_Location; targets without one are skipped.
-      if (tr.name.StartsWith("Target_Location") && tr.transform.childCount == 0) {
+      if (tr.name.StartsWith("Target_Location") && tr.childCount == 0) {
         foreach (Transform tr2 in tr.parent) {
           if (tr2.name.StartsWith("Start_Location")) {
             targetList.Add(new Target() {
@@ -1709,7 +1708,7 @@ public class Controller : MonoBehaviour {
     foreach (Transform tr in transforms) {
       // Each room needs sibling children named Start_Location, Landmark and RoomHitbox with a
       // Collider.
-      if (tr.name.StartsWith("Target_Location") && tr.transform.childCount == 0) {
+      if (tr.name.StartsWith("Target_Location") && tr.childCount == 0) {
         AlloMapRoom goal = new AlloMapRoom() {
           room = tr.parent,
           playerStart = tr.parent.Find("Start_Location"),

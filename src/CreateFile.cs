@@ -39,7 +39,7 @@ public class CreateFile : MonoBehaviour
             string sharedPath = Application.dataPath;
             string strPath = sharedPath + "/Output";
 
-            DirectoryInfo di = Directory.CreateDirectory(strPath);
+            Directory.CreateDirectory(strPath);
 
             // The participant name is part of the file name, so reusing a name replaces that
             // participant's earlier file.

@@ -55,12 +55,12 @@ public class DirectoryHandler : MonoBehaviour
 				// Reads six values at the even indices of a line like "0,0,0,0,0,0". Subtracting
 				// 48 turns the character '0'..'9' into 0..9. The file must keep one digit per
 				// field, with single commas between fields.
-				BPelement1 = ((int)LoadedBP[0]) - 48;
-				BPelement2 = ((int)LoadedBP[2]) - 48;
-				BPelement3 = ((int)LoadedBP[4]) - 48;
-				BPelement4 = ((int)LoadedBP[6]) - 48;
-				BPelement5 = ((int)LoadedBP[8]) - 48;
-				BPelement6 = ((int)LoadedBP[10]) - 48;
+				BPelement1 = LoadedBP[0] - 48;
+				BPelement2 = LoadedBP[2] - 48;
+				BPelement3 = LoadedBP[4] - 48;
+				BPelement4 = LoadedBP[6] - 48;
+				BPelement5 = LoadedBP[8] - 48;
+				BPelement6 = LoadedBP[10] - 48;
 				CheckBPFile = 0;
 
 			}
@@ -68,7 +68,7 @@ public class DirectoryHandler : MonoBehaviour
 			{
 				Debug.Log("BPFile Does Not Excist");
 				
-				DirectoryInfo di = Directory.CreateDirectory(bpDirectory);
+				Directory.CreateDirectory(bpDirectory);
 				StreamWriter writer = new StreamWriter(File.Create(BPFilename));
 
 				// Uses the same six-field layout that the parser above expects.
@@ -90,7 +90,7 @@ public class DirectoryHandler : MonoBehaviour
 			{
 				Debug.Log("Data File Does Not Excist");
 
-				DirectoryInfo di = Directory.CreateDirectory(dataFileDirectory);
+				Directory.CreateDirectory(dataFileDirectory);
 				StreamWriter writer = new StreamWriter(File.Create(DataFileName));
 				
 				// Rows appended by WriteLogData should follow this tab-separated column order.

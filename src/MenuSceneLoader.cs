@@ -9,7 +9,7 @@ public class MenuSceneLoader : MonoBehaviour{
 	/// </summary>
 	void Awake () {
 		if (m_Go == null) {
-			m_Go = GameObject.Instantiate (menuUI) as GameObject;
+			m_Go = GameObject.Instantiate (menuUI);
 		}
 
 	}

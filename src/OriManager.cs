@@ -16,8 +16,8 @@ public class OriManager : MonoBehaviour {
 	public float deviationAngle;
 	public float pointingAnswer;
 	/// <summary>
-	/// One answer per measure point, stored at index measurepointnumber - 1. Five is also the fixed
-	/// divisor in CalculateAverageDeviations.
+	/// One answer per measure point, stored at index measurepointnumber - 1. Its length of five is
+	/// also the fixed divisor in CalculateAverageDeviations.
 	/// </summary>
 	public static float[] ListofMeasureanswers = new float[5];
 	private GameObject player;
@@ -249,7 +249,6 @@ public class OriManager : MonoBehaviour {
 	{
 		GameObject player = GameObject.Find ("FPSController(Clone)");
 		GameObject targetObject = GameObject.Find ("Ego_Ori_OrientationPoint");
-		GameObject pointingstick = GameObject.Find ("PointingStick");
 		GameObject stickEnd = GameObject.Find ("StickEnd");
 
 		Vector3 player_Position = player.transform.position; 
@@ -259,8 +258,7 @@ public class OriManager : MonoBehaviour {
 		targetObject_Position.y = stickEnd_Position.y;
 		Vector3 stickVectorPosition = stickEnd_Position - player_Position;
 		Vector3 targetVectorPosition = targetObject_Position - player_Position;
-		float angle = Vector3.Angle (targetVectorPosition, stickVectorPosition);
-		deviationAngle = angle;
+		deviationAngle = Vector3.Angle (targetVectorPosition, stickVectorPosition);
 	}
 	/// <summary>
 	/// Always divides by 5, so empty slots count as 0. For example, answers 10, 20 and 30 with two
@@ -275,7 +273,7 @@ public class OriManager : MonoBehaviour {
 			scores += ListofMeasureanswers[i];
 			Debug.Log(" arraynumber" + i + "=" + ListofMeasureanswers[i]  );
 		}
-		float average = scores / 5;
+		float average = scores / ListofMeasureanswers.Length;
 		Log.LogAVPointDev = average;
 		Debug.Log ("Log.LogAVPointDev =" + Log.LogAVPointDev);
 	}

@@ -79,7 +79,7 @@ public static class Randomizing
     {
         int count = steps;
 
-        while (count-- > 0) SwapElements(ref a, (int)UnityEngine.Random.Range(0, a.Length), (int)UnityEngine.Random.Range(0, a.Length));
+        while (count-- > 0) SwapElements(ref a, UnityEngine.Random.Range(0, a.Length), UnityEngine.Random.Range(0, a.Length));
     }
 
     /// <summary>

@@ -89,10 +89,10 @@ public class UISystem : MonoBehaviour {
         // Relies on the score object's child order: 0 total text, 1 moving coin, 2 target, 3
         // source.
         totalCoinsText = score.transform.GetChild(0).GetComponent<Text>();
-        currentCoinTrans = score.transform.GetChild(1).transform.gameObject;
+        currentCoinTrans = score.transform.GetChild(1).gameObject;
         currentCoinTrans.SetActive(false);
-        coinUpdateTarget = score.transform.GetChild(2).transform.gameObject;
-        coinUpdateSource = score.transform.GetChild(3).transform.gameObject;
+        coinUpdateTarget = score.transform.GetChild(2).gameObject;
+        coinUpdateSource = score.transform.GetChild(3).gameObject;
 	}
 
 
